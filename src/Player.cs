@@ -202,12 +202,12 @@ public class Player : MonoBehaviour {
 			GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Animator>().SetBool("Shake", true);
 			StartCoroutine("SetCameraFalse");
 
-			mainGame.Score -= 200;
-
-			// Checked after the deduction, so the popup appears only if at least 200 remains.
+			// Checked before the deduction, so the popup appears whenever there were 200 to take.
 			if(mainGame.Score >= 200){
 				Instantiate(Minus200, new Vector3(0,0), Quaternion.identity);
 			}
+
+			mainGame.Score -= 200;
 
 			// Disabling the enemy's collider means it can hit only once.
 			coll.gameObject.GetComponent<SphereCollider>().enabled = false;
