@@ -17,8 +17,9 @@ public static class Program {
 			while (Console.KeyAvailable) {
 				var key = Console.ReadKey (true).Key;
 				Input.anyKey = Input.anyKeyDown = true;
-				if (key == ConsoleKey.LeftArrow || key == ConsoleKey.A || key == ConsoleKey.RightArrow || key == ConsoleKey.D) {
-					Input.horizontal = key == ConsoleKey.LeftArrow || key == ConsoleKey.A ? -1 : 1;
+				float axis = key == ConsoleKey.LeftArrow || key == ConsoleKey.A ? -1 : key == ConsoleKey.RightArrow || key == ConsoleKey.D ? 1 : 0;
+				if (axis != 0) {
+					Input.horizontal = axis;
 					held = 0.5f;
 				}
 			}
