@@ -16,9 +16,8 @@ public class Coin : MonoBehaviour {
 		// counts only once.
 		if (Collected) {
 			obj.gameObject.GetComponent<Renderer>().material.color = new Color(1f, 1f, 1f ,obj.gameObject.GetComponent<Renderer>().material.color.a - Time.deltaTime);
-			// Scale is multiplied by deltaTime × 80 each frame. At 60 fps that is about ×1.33, so
-			// it grows quickly.
-			transform.localScale = new Vector3(transform.localScale.x * Time.deltaTime * 80,transform.localScale.y * Time.deltaTime * 80,transform.localScale.z * Time.deltaTime * 80);
+			// Scale grows by about ×1.33 for each 1/60 s at any frame rate, so it grows quickly.
+			transform.localScale = transform.localScale * Mathf.Pow(4f / 3f, Time.deltaTime * 60);
 			GetComponent<BoxCollider>().enabled = false;
 		}
 	}

@@ -152,7 +152,7 @@ public class Player : MonoBehaviour {
 			GUI.DrawTexture(new Rect(Screen.width/2 - 200 , 0 ,400,400), GameOverLabel);
 
 			if(canQuit){
-				GUI.Label(new Rect(Screen.width/2 - 180 ,Screen.width/2 - 100 ,500,100), "Press Any Key To Continue");
+				GUI.Label(new Rect(Screen.width/2 - 180 ,Screen.height/2 - 100 ,500,100), "Press Any Key To Continue");
 			}
 
 			GUI.color = Color.white;
@@ -169,7 +169,7 @@ public class Player : MonoBehaviour {
 				GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), ShakeTexture);
 
 				GUI.color = Color.white;
-				GUI.DrawTexture(new Rect(Screen.width/2 - 180 ,Screen.width/2 - 300,400,400), GetBackLabel);
+				GUI.DrawTexture(new Rect(Screen.width/2 - 180 ,Screen.height/2 - 300,400,400), GetBackLabel);
 				
 				GUI.color = Color.red;
 				skin.label.fontSize = 80;

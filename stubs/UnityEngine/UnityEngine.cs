@@ -199,6 +199,10 @@ namespace UnityEngine {
 		public GUIStyle label = new GUIStyle ();
 	}
 
+	public static class Mathf {
+		public static float Pow (float f, float p) { return (float)System.Math.Pow(f, p); }
+	}
+
 	public static class Screen {
 		public static int width = 800, height = 600;
 	}
