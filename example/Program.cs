@@ -31,7 +31,7 @@ public static class Program {
 			var line = string.Join (" | ", GUI.drawn);
 			if (line != shown)
 				Console.WriteLine (shown = line);
-			Thread.Sleep (33);
+			Thread.Sleep (TimeSpan.FromSeconds (deltaTime));
 		}
 	}
 
