@@ -200,7 +200,9 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public static float Pow (float f, float p) { return (float)System.Math.Pow(f, p); }
+		public static float Pow (float f, float p) {
+			return (float) System.Math.Pow (f, p);
+		}
 	}
 
 	public static class Screen {
